@@ -113,7 +113,7 @@ public class SpawnCubos : MonoBehaviour {
 		
 
 			Rigidbody CuboClone;
-			CuboClone = (Rigidbody) Instantiate(Cubo, posiciones[i], new Quaternion(0,0,0,0)); 
+			CuboClone = (Rigidbody) Instantiate(Cubo, posiciones[i], new Quaternion(0,0,0,1)); 
 			CuboClone.transform.localScale = new Vector3 (2, 2, 2);
 
 			// The new countdown uses the tiempo value at spawn time, so later changes only affect

@@ -30,7 +30,7 @@ namespace UnityEngine {
 					if (f.GetValue(k) is Object v && viejos.Contains(v))
 						f.SetValue(k, nuevos[viejos.IndexOf(v)]);
 			copia.transform.position = position;
-			copia.transform.rotation = rotation == default ? Quaternion.Identity : rotation;
+			copia.transform.rotation = rotation;
 			Motor.objetos.Add(copia);
 			return nuevos[viejos.IndexOf(original)];
 		}

@@ -56,6 +56,7 @@ public class Jugadas {
 		var marcador = c.Z == 4 ? 1 : c.X == 4 ? 2 : c.Z == -4 ? 3 : 4;
 		Assert.Matches($"Control Marker{marcador} HUD ScoreText=0 Temporizador=\\S+ Cubo=\\([^)]*\\)$", linea);
 		Assert.InRange(Temporizador(linea), 9.9, 10);
+		Assert.Equal(1, Cubo().transform.rotation.Length(), 3);
 	}
 
 	[Fact]
