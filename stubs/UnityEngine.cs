@@ -1,6 +1,5 @@
 // A plain stand-in for the Unity engine, not the engine: the members that the scripts in src/ call,
 // doing their work plainly, and the frame that a host runs (Motor.Fotograma).
-// Vector3 and Quaternion are the framework's own (System.Numerics).
 global using Vector3 = System.Numerics.Vector3;
 global using Quaternion = System.Numerics.Quaternion;
 using System;

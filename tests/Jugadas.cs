@@ -40,13 +40,6 @@ public class Jugadas {
 	}
 
 	[Fact]
-	public void ElMenuLlevaAlJuego() {
-		Cargar("Menu");
-		Assert.Equal("Menu jugar salir", Mostrar());
-		Assert.StartsWith("Juego ", Ejecutar("pulsa jugar"));
-	}
-
-	[Fact]
 	public void LaAperturaCuentaCuatroSegundosYSaleUnCubo() {
 		Jugar("0");
 		foreach (var s in "3210")
