@@ -109,7 +109,7 @@ public class SpawnCubos : MonoBehaviour {
 			// Must run before hit is reset, so it judges the cube that just timed out.
 			gameover ();
 			hit = false;
-			int i = (int)Random.Range (0f, 35f);
+			int i = Random.Range (0, 36);
 		
 
 			Rigidbody CuboClone;

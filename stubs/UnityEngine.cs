@@ -78,7 +78,7 @@ namespace UnityEngine {
 	public static class Time { public static float time, deltaTime, timeScale = 1, fixedDeltaTime = 0.02f; }
 
 	public static class Random {
-		public static float Range(float min, float max) => min + (float)System.Random.Shared.NextDouble() * (max - min);
+		public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 	}
 
 	public static class Input {

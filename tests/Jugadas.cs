@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Numerics;
@@ -50,6 +51,10 @@ public class Jugadas {
 		Assert.Matches($"Control Marker{marcador} HUD ScoreText=0 Temporizador=\\S+ Cubo=\\([^)]*\\)$", linea);
 		Assert.InRange(Temporizador(linea), 9.9, 10);
 		Assert.Equal(1, Cubo().transform.rotation.Length(), 3);
+		var sitios = new HashSet<Vector3>();
+		for (int i = 0; i < 999; i++, Motor.objetos.Remove(Cubo()), SpawnCubos.Timer = 0, Ejecutar("espera 0.02"))
+			sitios.Add(Cubo().transform.position);
+		Assert.Equal(36, sitios.Count);
 	}
 
 	[Fact]
