@@ -52,8 +52,12 @@ public class Jugadas {
 		Assert.InRange(Temporizador(linea), 9.9, 10);
 		Assert.Equal(1, Cubo().transform.rotation.Length(), 3);
 		var sitios = new HashSet<Vector3>();
-		for (int i = 0; i < 999; i++, Motor.objetos.Remove(Cubo()), SpawnCubos.Timer = 0, Ejecutar("espera 0.02"))
+		for (int i = 0; i < 999; i++) {
 			sitios.Add(Cubo().transform.position);
+			Motor.objetos.Remove(Cubo());
+			SpawnCubos.Timer = 0;
+			Ejecutar("espera 0.02");
+		}
 		Assert.Equal(36, sitios.Count);
 	}
 
