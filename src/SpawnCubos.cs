@@ -102,7 +102,7 @@ public class SpawnCubos : MonoBehaviour {
 
 		CuentaAtras.text = (int)(Timer - Time.time) + "";
 
-		if((Time.time>Timer)){
+		if(Time.time>Timer){
 
 			Inicio.SetActive (false);
 			HUD.SetActive (true);
@@ -112,8 +112,7 @@ public class SpawnCubos : MonoBehaviour {
 			int i = Random.Range (0, 36);
 		
 
-			Rigidbody CuboClone;
-			CuboClone = (Rigidbody) Instantiate(Cubo, posiciones[i], new Quaternion(0,0,0,1)); 
+			Rigidbody CuboClone = (Rigidbody) Instantiate(Cubo, posiciones[i], new Quaternion(0,0,0,1)); 
 			CuboClone.transform.localScale = new Vector3 (2, 2, 2);
 
 			// The new countdown uses the tiempo value at spawn time, so later changes only affect
