@@ -109,7 +109,7 @@ public class SpawnCubos : MonoBehaviour {
 			// Must run before hit is reset, so it judges the cube that just timed out.
 			gameover ();
 			hit = false;
-			int i = Random.Range (0, 36);
+			int i = Random.Range (0, posiciones.Length);
 		
 
 			Rigidbody CuboClone = (Rigidbody) Instantiate(Cubo, posiciones[i], new Quaternion(0,0,0,1)); 
